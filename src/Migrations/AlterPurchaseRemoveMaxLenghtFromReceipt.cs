@@ -1,0 +1,39 @@
+namespace Sellerix.Purchases.DAL.Migrations
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed class AlterPurchaseRemoveMaxLenghtFromReceipt : DbMigration, IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AlterPurchaseRemoveMaxLenghtFromReceipt));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201802020943346_AlterPurchaseRemoveMaxLenghtFromReceipt"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+        
+        public override void Up()
+        {
+            AlterColumn("dbo.Purchases", "Response", c => c.String());
+        }
+        
+        public override void Down()
+        {
+            AlterColumn("dbo.Purchases", "Response", c => c.String(maxLength: 8000));
+        }
+    }
+}
