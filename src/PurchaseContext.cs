@@ -32,7 +32,7 @@ namespace Sellerix.Purchases.DAL
         {
         }
 
-        public PurchaseContext(string nameOrConnectionString) : base("PurchaseEntities")
+        public PurchaseContext(string nameOrConnectionString) : base(nameOrConnectionString)
         {
             // With lazy loading on, reading Purchase.Purchase (declared virtual) loads the related
             // row on first access.
