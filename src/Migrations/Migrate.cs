@@ -1,5 +1,4 @@
 using System.Linq;
-using Sellerix.Purchases.DAL.Migrations;
 
 namespace Sellerix.Purchases.DAL.Migrations {
     public class Migrate {

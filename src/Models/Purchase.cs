@@ -75,7 +75,7 @@ namespace Sellerix.Purchases.DAL.Models
             : this()
         {
             UserId = userId;
-            PurchaseSystem = (short)purchaseSystem;
+            PurchaseSystem = purchaseSystem;
             Status = status;
             Receipt = receipt;
             TransactionId = transactionId;
