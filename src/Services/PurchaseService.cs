@@ -65,11 +65,11 @@ namespace Sellerix.Purchases.DAL.Services
             // one is given.
             if (!string.IsNullOrEmpty(transactionIdFilter))
             {
-                List<string> transactionId = GetCodeFromString(transactionIdFilter).ToList();
+                List<string> transactionIds = GetCodeFromString(transactionIdFilter).ToList();
 
                 // Stored ids are lowercased before comparison, so matching ignores case. For
                 // example, "AB12, cd34" matches "ab12" and "CD34".
-                return query.Where(x => transactionId.Contains(x.TransactionId.ToLower()));
+                return query.Where(x => transactionIds.Contains(x.TransactionId.ToLower()));
             }
 
             if (userId != null)
@@ -81,8 +81,7 @@ namespace Sellerix.Purchases.DAL.Services
             // just as an empty one does.
             if (shopItemTypes?.Count > 0)
             {
-                List<string> packageIds = shopItemTypes;
-                query = query.Where(x => packageIds.Contains(x.PackageId));
+                query = query.Where(x => shopItemTypes.Contains(x.PackageId));
             }
 
             if (purchaseSystemTypes?.Count > 0)
@@ -127,9 +126,9 @@ namespace Sellerix.Purchases.DAL.Services
         /// </summary>
         public static IEnumerable<string> GetCodeFromString(string str)
         {
-            string[] masCode = str.Trim(Separate).Split(Separate, StringSplitOptions.RemoveEmptyEntries);
+            string[] codes = str.Trim(Separate).Split(Separate, StringSplitOptions.RemoveEmptyEntries);
 
-            return masCode.Select(x => x.ToLower().Trim(Separate));
+            return codes.Select(x => x.ToLower().Trim(Separate));
         }
 
         public static Purchase Create(IDbContext context,
